@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace backup
 {
@@ -28,9 +28,7 @@ namespace backup
                 byte[] buffer = new byte[fileStream.Length];
                 fileStream.Read(buffer, 0, buffer.Length);
 
-                // Replacing the whole string with "" gives the entry an empty name, so the archive
-                // holds one unnamed entry.
-                ZipEntry entry = new ZipEntry(target.Replace(target, ""));
+                ZipEntry entry = new ZipEntry(Path.GetFileName(target));
                 entry.DateTime = DateTime.Now;
                 entry.Size = fileStream.Length;
 
@@ -65,9 +63,7 @@ namespace backup
 
                 while (inputStream.GetNextEntry() != null)
                 {
-                    // The directory created is the archive's own folder, which already exists when
-                    // the open succeeded.
-                    string fname = target;
+                    string fname = dest;
                     string dir = Path.GetDirectoryName(fname);
                     string file = Path.GetFileName(fname);
 
