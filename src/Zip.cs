@@ -51,6 +51,7 @@ namespace backup
             }
             catch
             {
+                throw;
             }
         }
 
@@ -105,10 +106,14 @@ namespace backup
             catch (Exception e)
             {
                 // A non-archive input makes SharpZipLib fail with this message, so the file is
-                // copied over the destination as-is; any other error is dropped.
+                // copied over the destination as-is; any other error is thrown on to the caller.
                 if (e.Message.Length > 28 && e.Message.Substring(0, 28) == "Wrong Local header signature")
                 {
                     File.Copy(target, dest, true);
+                }
+                else
+                {
+                    throw;
                 }
             }
         }

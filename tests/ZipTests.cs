@@ -1,4 +1,5 @@
 using System.IO;
+using ICSharpCode.SharpZipLib;
 using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 
@@ -42,6 +43,16 @@ namespace backup
         }
 
         [Fact]
+        public void UnzipOfACutArchiveThrows()
+        {
+            string zipPath = Path.Combine(dir, "a.zip");
+            new Zip().zip(Write("a.txt", "hello"), zipPath);
+            File.WriteAllBytes(zipPath, File.ReadAllBytes(zipPath)[..40]);
+
+            Assert.ThrowsAny<SharpZipBaseException>(() => new Zip().Unzip(zipPath, Path.Combine(dir, "cut.txt")));
+        }
+
+        [Fact]
         public void UnzipCopiesAFileThatIsNoArchive()
         {
             string dest = Path.Combine(dir, "copy.txt");
@@ -52,9 +63,9 @@ namespace backup
         }
 
         [Fact]
-        public void ZipOfAMissingFileThrowsNothing()
+        public void ZipOfAMissingFileThrows()
         {
-            new Zip().zip(Path.Combine(dir, "missing.txt"), Path.Combine(dir, "m.zip"));
+            Assert.Throws<FileNotFoundException>(() => new Zip().zip(Path.Combine(dir, "missing.txt"), Path.Combine(dir, "m.zip")));
         }
     }
 }
