@@ -106,8 +106,10 @@ namespace backup
             catch (Exception e)
             {
                 // A non-archive input makes SharpZipLib fail with this message, so the file is
-                // copied over the destination as-is; any other error is thrown on to the caller.
-                if (e.Message.Length > 28 && e.Message.Substring(0, 28) == "Wrong Local header signature")
+                // copied over the destination as-is, as is a file too short to hold the header
+                // signature that SharpZipLib reads first; any other error is thrown on to the caller.
+                if (e.Message.Length > 28 && e.Message.Substring(0, 28) == "Wrong Local header signature"
+                    || new FileInfo(target).Length < 4)
                 {
                     File.Copy(target, dest, true);
                 }

@@ -60,6 +60,10 @@ namespace backup
             new Zip().Unzip(Write("plain.txt", "not a zip"), dest);
 
             Assert.Equal("not a zip", File.ReadAllText(dest));
+
+            new Zip().Unzip(Write("empty.txt", ""), dest);
+
+            Assert.Equal("", File.ReadAllText(dest));
         }
 
         [Fact]
